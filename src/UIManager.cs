@@ -297,9 +297,9 @@ public class UIManager : MonoBehaviour {
 			Debug.Log("c nullllllllllllll");
 		}
 		var img=c.img;
-		var pos=positions[0];
+		var spot=positions[0];
 		// The drawn card is a copy placed at position 0; the deck entry is removed afterwards.
-		var instance=Instantiate(img,pos);
+		var instance=Instantiate(img,spot);
 		current=instance.GetComponent<Card>();  //destenin son atıyu olan current kartı 
 		current.isPlaced=false;
 		showPlaces();
