@@ -208,7 +208,7 @@ public class UIManager : MonoBehaviour {
 						print("Aynı kartlar: "+c.value);
 						isdone=false;
 						ischeck=false;
-					}
+					}else{flag=false;}
 				}else{
 					if(prev!=-1){
 						if(c.value==prev){

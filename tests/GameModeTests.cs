@@ -34,7 +34,9 @@ public class GameModeTests {
 	[Fact]
 	public void ScoreLosesTwentyASecondAndIsFullOnceItWouldReachZero() {
 		GameMode.maximumValue=3;
-		var ui=new GameObject("ui").AddComponent<UIManager>();
+		var go=new GameObject("ui");
+		go.SetActive(false);
+		var ui=go.AddComponent<UIManager>();
 		Assert.Equal(2200, ui.calcScore(40));
 		Assert.Equal(3000, ui.calcScore(150));
 		Assert.Equal(3000, ui.calcScore(200));
