@@ -27,10 +27,8 @@ public static class Host {
 		t.text=s;
 		return t;
 	}
-	static GameObject button(string name, GameObject parent, Action click) {
-		var go=make(name, parent);
-		buttons.Add((go, click));
-		return go;
+	static void button(string name, GameObject parent, Action click) {
+		buttons.Add((make(name, parent), click));
 	}
 	// Card prefabs: values 1 to 6, four of each, under an inactive holder kept across scene loads.
 	static GameObject[] prefabs(Func<int, GameObject> card) {

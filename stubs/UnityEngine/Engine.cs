@@ -10,12 +10,12 @@ namespace UnityEngine {
 	public class MonoBehaviour : Component {
 		internal bool started;
 
-		internal object call(string method) {
-			return GetType().GetMethod(method, BindingFlags.Instance|BindingFlags.Public|BindingFlags.NonPublic)?.Invoke(this, null);
-		}
+		MethodInfo method(string name) { return GetType().GetMethod(name, BindingFlags.Instance|BindingFlags.Public|BindingFlags.NonPublic); }
+		internal object call(string name) { return method(name)?.Invoke(this, null); }
+
 		// As the engine does, a name with no method is logged, not thrown.
 		public void Invoke(string methodName, float time) {
-			if(GetType().GetMethod(methodName, BindingFlags.Instance|BindingFlags.Public|BindingFlags.NonPublic)==null){
+			if(method(methodName)==null){
 				Debug.Log("Trying to Invoke method: "+GetType().Name+"."+methodName+" couldn't be called.");
 				return;
 			}
