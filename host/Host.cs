@@ -152,14 +152,15 @@ public static class Host {
 	// A button's click if one of that name shows; in scene 2 a mouse click at the topmost shown object of that name, the newest of equals.
 	public static bool Click(string name) {
 		var b=buttons.FirstOrDefault(b => b.go.name==name && b.go.activeInHierarchy);
-		var go=Engine.objects.Where(o => o.name==name && o.activeInHierarchy).OrderBy(o => o.transform.position.y).LastOrDefault();
 		if(b.click!=null){
 			b.click();
-		}else if(scene==2 && go!=null){
-			Input.Click(Camera.main.WorldToScreenPoint(go.transform.position));
-			Run(0);
+			return true;
 		}
-		return b.click!=null || scene==2 && go!=null;
+		var go=Engine.objects.Where(o => o.name==name && o.activeInHierarchy).OrderBy(o => o.transform.position.y).LastOrDefault();
+		if(scene!=2 || go==null){ return false; }
+		Input.Click(Camera.main.WorldToScreenPoint(go.transform.position));
+		Run(0);
+		return true;
 	}
 
 	// Frames of 0.05 s, in real time when played; a scene load is followed by a frame that starts its objects.

@@ -70,7 +70,7 @@ namespace UnityEngine {
 				int i=load, n;
 				load=-1;
 				objects.RemoveAll(o => !kept(o));
-				waits.RemoveAll(w => !objects.Contains(w.owner.gameObject));
+				waits.RemoveAll(w => !kept(w.owner.gameObject));
 				n=objects.Count;
 				build(i);
 				foreach(var b in objects.Skip(n).SelectMany(o => o.components).OfType<MonoBehaviour>().ToList()){ b.call("Awake"); }
