@@ -51,7 +51,7 @@ public class StartEngine : MonoBehaviour {
 		// Clearing the deck makes the game scene shuffle a new one for this difficulty.
 		GameMode.deck=null;
 		au.Play();		//time scale yavaşlatma için;
-		Invoke("endGame",4f);
+		Invoke("endAd",4f);
 		if(GameMode.isShowAd()){
 			StartCoroutine("checkInternetConnection");
 		}else{
@@ -70,6 +70,7 @@ public class StartEngine : MonoBehaviour {
 		}else{
 			ad.ShowAd(string.Empty);
 		}
+		www.Dispose();
 	}
 	public void startEasy(){
 		max=3;hedef=8;

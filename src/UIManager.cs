@@ -69,7 +69,7 @@ public class UIManager : MonoBehaviour {
 
 	/// <summary>
 	/// Score is maximumValue times 1000 minus 20 per second, e.g. 3 blocks at 40 s gives 2200; at
-	/// 150 s or more it goes back to the full 3000.
+	/// 150 s or more it stays at 0.
 	/// </summary>
 	public int calcScore(int time){
 		int retVal=0;
@@ -77,7 +77,7 @@ public class UIManager : MonoBehaviour {
 		int t=time*20;
 		retVal=max-t;
 		if(retVal<=0){
-			retVal=max;
+			retVal=0;
 		}
 		return retVal;
 	}

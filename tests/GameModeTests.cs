@@ -32,13 +32,13 @@ public class GameModeTests {
 	}
 
 	[Fact]
-	public void ScoreLosesTwentyASecondAndIsFullOnceItWouldReachZero() {
+	public void ScoreLosesTwentyASecondAndStopsAtZero() {
 		GameMode.maximumValue=3;
 		var go=new GameObject("ui");
 		go.SetActive(false);
 		var ui=go.AddComponent<UIManager>();
 		Assert.Equal(2200, ui.calcScore(40));
-		Assert.Equal(3000, ui.calcScore(150));
-		Assert.Equal(3000, ui.calcScore(200));
+		Assert.Equal(0, ui.calcScore(150));
+		Assert.Equal(0, ui.calcScore(200));
 	}
 }

@@ -10,6 +10,8 @@ namespace UnityEngine.Networking {
 		public WWW(string url) { request=get(url); }
 		public bool isDone { get { return request.IsCompleted; } }
 		public string error { get { return isDone ? request.Result : null; } }
+		// The request's HttpClient goes once the request ends, so nothing is left to let go here.
+		public void Dispose() { }
 
 		static async Task<string> get(string url) {
 			try{
