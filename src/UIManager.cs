@@ -247,7 +247,6 @@ public class UIManager : MonoBehaviour {
 	/// </summary>
 	public static List<T> Randomize<T>(List<T> list){
    		List<T> new_list = new List<T>();
-    	System.Random random = new System.Random();
 
     	while(list.Count > 0){
         	int index = UnityEngine.Random.Range(0, list.Count);
@@ -286,7 +285,7 @@ public class UIManager : MonoBehaviour {
 		}else{
 			// Cards dealt at the start do not count here, so only the player's own draws set the
 			// round.
-			var cur=drawcount/float.Parse(GameMode.blockCount.ToString());
+			var cur=drawcount/(float)GameMode.blockCount;
 			Debug.Log("float: "+cur);
 			sira=Mathf.FloorToInt(cur);
 		}
