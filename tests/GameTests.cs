@@ -9,7 +9,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 1 to 10 through the host's scenes 0 and 1, with frames in place of real time.
+// The menu and the game through the host's scenes 0 and 1, with frames in place of real time.
 public class GameTests {
 	static readonly int[] wonDeck={ 3, 3, 2, 3, 3, 2, 1, 1, 2, 1, 1, 2 };
 	readonly StringWriter log=new StringWriter();

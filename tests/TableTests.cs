@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 11 and 12 through the host's scene 2: clicks go through GameEngine's own raycast.
+// The 3D table through the host's scene 2: clicks go through GameEngine's own raycast.
 public class TableTests {
 	static Vector3 at(string name) { return Engine.objects.Last(o => o.name==name).transform.position; }
 
